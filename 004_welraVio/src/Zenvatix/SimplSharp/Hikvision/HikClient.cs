@@ -304,7 +304,7 @@ namespace Zenvatix.SimplSharp.Hikvision
             else
             {
                 // Reached when RefreshCapabilities is called before Initialise. The capabilities
-                // output then reports 0.
+                // callback then reports 0.
                 ErrorLog.Error("{0}: Cannot instantiate client - this is a FATAL error.", LogSource);
                 UpdateCapabilities(false);
             }
@@ -339,12 +339,10 @@ namespace Zenvatix.SimplSharp.Hikvision
         /// </summary>
         void UpdateCapabilities(bool value)
         {
-            // Reports 1 after a capability load and 0 when there is no connection. Nothing is
-            // reported before Initialise, because the connection check below suppresses the call.
+            // Reports 1 after a capability load and 0 when there is no connection.
             IntDelegate del = Capabilities;
             if (del != null)
-                if (Connection != null)
-                    del((ushort)(value ? 1 : 0));
+                del((ushort)(value ? 1 : 0));
         }
 
         /// <summary>
@@ -353,11 +351,10 @@ namespace Zenvatix.SimplSharp.Hikvision
         /// <param name="value"></param>
         void Log(string value)
         {
-            // Messages are dropped silently while there is no connection.
+            // Reported with or without a connection, so an invalid client is reported too.
             StringDelegate del = AdditionalInfo;
             if (del != null)
-                if (Connection != null)
-                    del(new SimplSharpString(value));
+                del(new SimplSharpString(value));
         }
 
         /// <summary>
