@@ -270,11 +270,14 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class DigitalOutput : SplusSignal
+    /// <summary>
+    /// Base of the digital and analog outputs
+    /// </summary>
+    public abstract class ValueOutput : SplusSignal
     {
         ushort _value;
 
-        public DigitalOutput(uint number, SplusObject owner) : base(owner)
+        protected ValueOutput(SplusObject owner) : base(owner)
         {
         }
 
@@ -290,23 +293,17 @@ namespace Crestron.Logos.SplusObjects
         }
     }
 
-    public class AnalogOutput : SplusSignal
+    public class DigitalOutput : ValueOutput
     {
-        ushort _value;
+        public DigitalOutput(uint number, SplusObject owner) : base(owner)
+        {
+        }
+    }
 
+    public class AnalogOutput : ValueOutput
+    {
         public AnalogOutput(uint number, SplusObject owner) : base(owner)
         {
-        }
-
-        public ushort Value
-        {
-            get { return _value; }
-            set { _value = value; Written(); }
-        }
-
-        public override string GetValue()
-        {
-            return _value.ToString();
         }
     }
 
