@@ -54,7 +54,6 @@ namespace Nvr
     {
         NvrSettings _settings;
         HttpListener _listener = new HttpListener();
-        Thread _thread;
         readonly object _lock = new object();
 
         Dictionary<string, NvrLayout> _layouts = new Dictionary<string, NvrLayout>();
@@ -76,8 +75,7 @@ namespace Nvr
             Port = port == 0 ? FreePort() : port;
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", Port));
             _listener.Start();
-            _thread = new Thread(Listen) { IsBackground = true };
-            _thread.Start();
+            new Thread(Listen) { IsBackground = true }.Start();
         }
 
         /// <summary>
