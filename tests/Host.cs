@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Crestron.Logos.SplusObjects;
 using Nvr;
+using welraVio;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,6 +20,14 @@ namespace Tests
             NvrServer recorder = new NvrServer(settings);
             recorder.Start(0);
             return recorder;
+        }
+
+        /// <summary>
+        /// A connection to the recorder behind the licence gate, as HikClient makes it
+        /// </summary>
+        public static HikConnection Connect(NvrServer recorder, bool debug)
+        {
+            return new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", debug);
         }
 
         /// <summary>

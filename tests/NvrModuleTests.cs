@@ -108,7 +108,7 @@ namespace Tests
                 Pulse(nvr, "SET_NVR_OUTPUT");
                 Assert.Equal("Client is invalid or unlicenced", Get(nvr, "ADDITIONALINFO$"));
 
-                HikConnection connection = new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", false);
+                HikConnection connection = Connect(recorder, false);
                 connection.LoadCapabilities();
                 int[] screen = new int[64];
                 screen[0] = 3;
@@ -140,7 +140,7 @@ namespace Tests
                 Set(nvr, "DEBUG", "0");
                 Assert.DoesNotContain("ISAPI:", Console(() => Pulse(nvr, "REFRESH_CAPABILITIES")));
 
-                HikConnection connection = new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", true);
+                HikConnection connection = Connect(recorder, true);
                 connection.LoadCapabilities();
                 string printed = Console(() => connection.SendPreviewSwitch("HDMI1", 1, 0, new int[64]));
                 Assert.Contains("*** REQUEST", printed);
@@ -186,7 +186,7 @@ namespace Tests
         {
             using (NvrServer recorder = StartRecorder(new NvrSettings()))
             {
-                HikConnection connection = new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", false);
+                HikConnection connection = Connect(recorder, false);
                 connection.LoadCapabilities();
                 connection.SendPreviewSwitch("HDMI1", 7, 0, new int[64]);
                 Assert.Equal(6, connection.GetLastStatus());

@@ -40,7 +40,7 @@ namespace Tests
         {
             using (NvrServer recorder = StartRecorder(new NvrSettings()))
             {
-                HikConnection connection = new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", false);
+                HikConnection connection = Connect(recorder, false);
                 Assert.True(connection.SendContinuousCommand(HikPtz.Right, 2, 50));
                 Assert.True(connection.SendContinuousCommand(HikPtz.Up, 2, 30));
                 Assert.Equal(new[] { 50, 30, 0 }, recorder.GetMovement(2));
@@ -56,7 +56,7 @@ namespace Tests
         {
             using (NvrServer recorder = StartRecorder(new NvrSettings()))
             {
-                HikConnection connection = new HikConnection("127.0.0.1", (ushort)recorder.Port, "admin", "admin", false);
+                HikConnection connection = Connect(recorder, false);
                 Assert.True(connection.SendPresetCommand(HikPtz.StorePreset, 2, 3, "Door"));
                 Assert.Equal("Door", recorder.GetPresetName(2, 3));
                 Assert.True(connection.SendPresetCommand(HikPtz.RecallPreset, 2, 3, null));
