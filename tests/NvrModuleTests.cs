@@ -190,8 +190,6 @@ namespace Tests
                 connection.LoadCapabilities();
                 connection.SendPreviewSwitch("HDMI1", 7, 0, new int[64]);
                 Assert.Equal(6, connection.GetLastStatus());
-                Assert.False(connection.SendPresetCommand(HikPtz.StorePreset, 1, 1, "Door<"));
-                Assert.Equal(5, connection.GetLastStatus());
                 Assert.False(connection.SendPresetCommand(HikPtz.RecallPreset, 1, 2, null));
                 Assert.Equal(4, connection.GetLastStatus());
             }

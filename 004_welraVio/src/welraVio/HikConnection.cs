@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Security;
 using System.Text;
 using Crestron.SimplSharp;                          				// For Basic SIMPL# Classes
 using Crestron.SimplSharp.Net.Http;
@@ -234,14 +235,14 @@ namespace welraVio
         /// <returns></returns>
         private HttpClientResponse SendRequest(HttpClientRequest request)
         {
-            // Optimistic preset: it stays 1 only if dispatch succeeds. The catch blocks overwrite
-            // it.
-            _result = 1;
             try
             {
                 // Serialises requests so _result and the shared client settings are not mixed
                 // between threads.
                 _criticalSection.Enter();
+                // Optimistic preset, made under the lock: it stays 1 only if dispatch succeeds.
+                // The catch blocks overwrite it.
+                _result = 1;
 
                 //Set up the client
                 using (HttpClient client = new HttpClient())
@@ -554,8 +555,8 @@ namespace welraVio
             {
                 StringBuilder sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
                 sb.Append("<PTZPreset version=\"1.0\">");
-                // presetName is inserted as-is into the XML.
-                sb.AppendFormat("<enabled>true</enabled><id>{0}</id><presetName>{1}</presetName>", preset, presetName);
+                // presetName is escaped, so a name with markup characters stays text.
+                sb.AppendFormat("<enabled>true</enabled><id>{0}</id><presetName>{1}</presetName>", preset, SecurityElement.Escape(presetName));
                 sb.Append("</PTZPreset>");
                 request.ContentString = sb.ToString();
             }

@@ -73,43 +73,43 @@ namespace Zenvatix.SimplSharp.Hikvision
         /// <summary>
         /// Maximum number of channels
         /// </summary>
-        public ushort MaxChannels { get { return (ushort)Connection.GetChannelCount(); } }
+        public ushort MaxChannels { get { return Connection == null ? (ushort)0 : (ushort)Connection.GetChannelCount(); } }
 
         /// <summary>
         /// Maximum number of outputs
         /// </summary>
-        public ushort MaxOutputs { get { return (ushort)Connection.GetOutputCount(); } }
+        public ushort MaxOutputs { get { return Connection == null ? (ushort)0 : (ushort)Connection.GetOutputCount(); } }
 
         /// <summary>
         /// Maximum number of layouts
         /// </summary>
-        public ushort MaxLayouts { get { return (ushort)Connection.GetPreviewFrameCount(); } }
+        public ushort MaxLayouts { get { return Connection == null ? (ushort)0 : (ushort)Connection.GetPreviewFrameCount(); } }
 
         /// <summary>
         /// Maximum number of intervals
         /// </summary>
-        public ushort MaxIntervals { get { return (ushort)Connection.GetSwitchTimeCount(); } }
+        public ushort MaxIntervals { get { return Connection == null ? (ushort)0 : (ushort)Connection.GetSwitchTimeCount(); } }
 
         /// <summary>
         /// Get label for output index - exposed to SIMPL
         /// </summary>
         /// <param name="idx"></param>
         /// <returns></returns>
-        public SimplSharpString OutputLabel(ushort idx) { return new SimplSharpString(Connection.GetOutputLabel(idx)); }
+        public SimplSharpString OutputLabel(ushort idx) { return new SimplSharpString(Connection == null ? "Out of range!" : Connection.GetOutputLabel(idx)); }
 
         /// <summary>
         /// Get internal value for layout index - exposed to SIMPL
         /// </summary>
         /// <param name="idx"></param>
         /// <returns></returns>
-        public ushort LayoutValue(ushort idx) { return (ushort)Connection.GetPreviewFrame(idx); }
+        public ushort LayoutValue(ushort idx) { return Connection == null ? (ushort)0 : (ushort)Connection.GetPreviewFrame(idx); }
 
         /// <summary>
         /// Get internal value for interval index - exposed to SIMPL
         /// </summary>
         /// <param name="idx"></param>
         /// <returns></returns>
-        public ushort IntervalValue(ushort idx) { return (ushort)Connection.GetSwitchTime(idx); }
+        public ushort IntervalValue(ushort idx) { return Connection == null ? (ushort)0 : (ushort)Connection.GetSwitchTime(idx); }
 
         /// <summary>
         /// Output - must be a valid output
