@@ -57,7 +57,7 @@ namespace welraVio
         /// <summary>
         /// Info message from the last switch
         /// </summary>
-        string _responseStatus;
+        string _pendingInfo;
 
         /// <summary>
         /// From Get 'PreviewSwitch/capabilities'
@@ -122,12 +122,12 @@ namespace welraVio
         /// <returns></returns>
         public string GetPendingInfo()
         {
-            return _responseStatus;
+            return _pendingInfo;
         }
 
         public void SetPendingInfo(string value)
         {
-            _responseStatus = value;
+            _pendingInfo = value;
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace welraVio
             HttpClientResponse response;
             HttpClientRequest webRequest = new HttpClientRequest();
             webRequest.RequestType = RequestType.Get;
-            webRequest.Url = new UrlParser(Get("System/Video/outputs", "PreviewSwitch", "capabilities"));
+            webRequest.Url = new UrlParser(GetUrl("System/Video/outputs", "PreviewSwitch", "capabilities"));
             response = SendRequest(webRequest);
             // On failure all cached capabilities keep their previous values.
             if (response != null)
@@ -355,23 +355,21 @@ namespace welraVio
                 _layout.Clear();
                 // Entries that fail to parse, including the empty string from a missing attribute,
                 // are skipped, so these lists may end up empty.
-                foreach (string output in val.Split(','))
+                foreach (string entry in val.Split(','))
                 {
                     try
                     {
-                        int num = Int32.Parse(output);
-                        _layout.Add(num);
+                        _layout.Add(Int32.Parse(entry));
                     }
                     catch { }
                 }
                 val = XmlQuery.ReadAttribute(response.ContentString, "PreviewSwitchVideoOutCap/switchTime", "opt");
                 _intervals.Clear();
-                foreach (string output in val.Split(','))
+                foreach (string entry in val.Split(','))
                 {
                     try
                     {
-                        int num = Int32.Parse(output);
-                        _intervals.Add(num);
+                        _intervals.Add(Int32.Parse(entry));
                     }
                     catch { }
                 }
@@ -398,8 +396,8 @@ namespace welraVio
             SetPendingInfo(string.Empty);
             // Falls back to the 64-slot array length when the device did not report a window
             // count.
-            int maxChannel = _maxDisplayWindow > 0 ? _maxDisplayWindow : channelNumbers.Length;
-            int maxScreen = _maxWindowId > 0 ? _maxWindowId : channelNumbers.Length;
+            int windowListSize = _maxDisplayWindow > 0 ? _maxDisplayWindow : channelNumbers.Length;
+            int windowCount = _maxWindowId > 0 ? _maxWindowId : channelNumbers.Length;
             if (string.IsNullOrEmpty(output))
             {
                 SetPendingInfo("Output must be set before switching");
@@ -408,15 +406,15 @@ namespace welraVio
             HttpClientRequest request = new HttpClientRequest();
             request.RequestType = RequestType.Put;
             // groupID and groupNo both use the minimum group reported by the device.
-            string url = Get(string.Format("System/Video/outputs/PreviewSwitch?groupID={0}&groupNo={0}&videoOutType={1}&previewFrameNo={2}", _minGroup, output, previewFrameNo));
+            string url = GetUrl(string.Format("System/Video/outputs/PreviewSwitch?groupID={0}&groupNo={0}&videoOutType={1}&previewFrameNo={2}", _minGroup, output, previewFrameNo));
             if (_debug) CrestronConsole.PrintLine("URL is: " + url);
             request.Url = new UrlParser(url);
             StringBuilder sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             sb.Append("<PreviewSwitch version=\"1.0\">");
-            sb.AppendFormat("<DisplayWindowList size=\"{0}\">", maxChannel);
+            sb.AppendFormat("<DisplayWindowList size=\"{0}\">", windowListSize);
             List<int> channelsHad = new List<int>();
             // Window ids are 1-based. Slots beyond the array are sent as empty, with channel 0.
-            for (int n = 0; n < maxScreen; n++)
+            for (int n = 0; n < windowCount; n++)
             {
                 if (n < channelNumbers.Length)
                 {
@@ -470,26 +468,26 @@ namespace welraVio
         /// <summary>
         /// Pretty print the xml output
         /// </summary>
-        /// <param name="tosort"></param>
-        void PrintMessagePayload(string tosort)
+        /// <param name="payload"></param>
+        void PrintMessagePayload(string payload)
         {
             // Find closing tags and debug them to console with appropriate indentation
-            CrestronConsole.PrintLine("*** Payload *** [" + tosort.Length + " chars]");
+            CrestronConsole.PrintLine("*** Payload *** [" + payload.Length + " chars]");
             // Indentation grows by 2 at each opening tag and shrinks by 2 when a closing tag's '>'
             // is reached. Text is flushed to a line at the next opening tag.
-            const int closingTagIncrease = 2;
-            int ind = closingTagIncrease;
+            const int indentStep = 2;
+            int ind = indentStep;
             XmlTokenState t = XmlTokenState.Body;
             StringBuilder sb = new StringBuilder();
-            for (int i = 0; i < tosort.Length; i++)
+            for (int i = 0; i < payload.Length; i++)
             {
-                if (tosort[i] == '<')
+                if (payload[i] == '<')
                 {
-                    if (tosort[i + 1] == '/')
+                    if (payload[i + 1] == '/')
                     {
-                        sb.Append(tosort[i]);
+                        sb.Append(payload[i]);
                         i++;
-                        sb.Append(tosort[i]);
+                        sb.Append(payload[i]);
                         // "</" is consumed as a pair so the closing tag is not taken for an
                         // opening one.
                         t = XmlTokenState.Close;
@@ -501,21 +499,21 @@ namespace welraVio
                             CrestronConsole.PrintLine(new string(' ', ind) + sb.ToString());
                         }
                         sb = new StringBuilder();
-                        sb.Append(tosort[i]);
+                        sb.Append(payload[i]);
                         t = XmlTokenState.Open;
-                        ind += closingTagIncrease;
+                        ind += indentStep;
                     }
                 }
-                else if (tosort[i] == '>')
+                else if (payload[i] == '>')
                 {
-                    sb.Append(tosort[i]);
+                    sb.Append(payload[i]);
                     if (t == XmlTokenState.Open)
                     {
                         t = XmlTokenState.Body;
                     }
                     else if (t == XmlTokenState.Close)
                     {
-                        ind -= closingTagIncrease;
+                        ind -= indentStep;
                     }
                     else
                     {
@@ -526,11 +524,11 @@ namespace welraVio
                 }
                 else
                 {
-                    sb.Append(tosort[i]);
+                    sb.Append(payload[i]);
                 }
             }
             if (!string.IsNullOrEmpty(sb.ToString())) CrestronConsole.PrintLine(new string(' ', ind) + sb.ToString());
-            CrestronConsole.PrintLine("*** Payload Complete *** [" + tosort.Length + " chars]");
+            CrestronConsole.PrintLine("*** Payload Complete *** [" + payload.Length + " chars]");
         }
 
         /// <summary>
@@ -545,11 +543,11 @@ namespace welraVio
             // presets/{n}/goto with no body.
             if (ptz == HikPtz.StorePreset)
             {
-                request.Url = new UrlParser(Get("PTZCtrl", "channels", string.Format("{0}/presets/{1}", ipcamchannel, preset)));
+                request.Url = new UrlParser(GetUrl("PTZCtrl", "channels", string.Format("{0}/presets/{1}", ipcamchannel, preset)));
             }
             else
             {
-                request.Url = new UrlParser(Get("PTZCtrl", "channels", string.Format("{0}/presets/{1}/goto", ipcamchannel, preset)));
+                request.Url = new UrlParser(GetUrl("PTZCtrl", "channels", string.Format("{0}/presets/{1}/goto", ipcamchannel, preset)));
             }
             if (ptz == HikPtz.StorePreset)
             {
@@ -599,7 +597,7 @@ namespace welraVio
             HttpClientRequest request = new HttpClientRequest();
             
             request.RequestType = RequestType.Put;
-            request.Url = new UrlParser(Get("PTZCtrl", "channels", string.Format("{0}/continuous", ipcamchannel)));
+            request.Url = new UrlParser(GetUrl("PTZCtrl", "channels", string.Format("{0}/continuous", ipcamchannel)));
             StringBuilder sb = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             sb.Append("<PTZData version=\"1.0\">");
             // For example, after Right at 50 followed by Up at 30, the body sends pan 50, tilt 30
@@ -614,7 +612,7 @@ namespace welraVio
             else return false;
         }
 
-        string Get(string uri)
+        string GetUrl(string uri)
         {
             return string.Format("http://{0}:{1}/ISAPI/{2}", _server, _port, uri);
         }
@@ -623,7 +621,7 @@ namespace welraVio
         /// An empty data value drops the last segment. For example,
         /// ("PTZCtrl","channels","1/continuous") gives .../ISAPI/PTZCtrl/channels/1/continuous.
         /// </summary>
-        string Get(string context, string type, string data)
+        string GetUrl(string context, string type, string data)
         {
             return string.IsNullOrEmpty(data) ? string.Format("http://{0}:{1}/ISAPI/{2}/{3}", _server, _port, context, type) : string.Format("http://{0}:{1}/ISAPI/{2}/{3}/{4}", _server, _port, context, type, data);
         }
