@@ -379,35 +379,35 @@ namespace Zenvatix.SimplSharp.Hikvision
                         // Sign gives direction: Up, Right and ZoomIn use the positive speed, while
                         // Down, Left and ZoomOut negate it.
                         case HikPtz.Up:
-                            this.Connection.SendContinuousCommand(ptz, this._input, this._tiltSpeed);
+                            this.Connection.SendContinuousCommand(ptz, this._channel, this._tiltSpeed);
                             break;
                         case HikPtz.Down:
-                            this.Connection.SendContinuousCommand(ptz, _input, -1 * _tiltSpeed);
+                            this.Connection.SendContinuousCommand(ptz, _channel, -1 * _tiltSpeed);
                             break;
                         case HikPtz.Left:
-                            this.Connection.SendContinuousCommand(ptz, _input, -1 * _panSpeed);
+                            this.Connection.SendContinuousCommand(ptz, _channel, -1 * _panSpeed);
                             break;
                         case HikPtz.Right:
-                            this.Connection.SendContinuousCommand(ptz, _input, _panSpeed);
+                            this.Connection.SendContinuousCommand(ptz, _channel, _panSpeed);
                             break;
                         case HikPtz.ZoomIn:
-                            this.Connection.SendContinuousCommand(ptz, _input, _zoomSpeed);
+                            this.Connection.SendContinuousCommand(ptz, _channel, _zoomSpeed);
                             break;
                         case HikPtz.ZoomOut:
-                            this.Connection.SendContinuousCommand(ptz, _input, -1 * _zoomSpeed);
+                            this.Connection.SendContinuousCommand(ptz, _channel, -1 * _zoomSpeed);
                             break;
                         // The stops send 0 only for their own axis; HikConnection keeps the other
                         // axes at their last values.
                         case HikPtz.TiltStop:
                         case HikPtz.PanStop:
                         case HikPtz.ZoomStop:
-                            this.Connection.SendContinuousCommand(ptz, _input, 0);
+                            this.Connection.SendContinuousCommand(ptz, _channel, 0);
                             break;
                         // Both preset actions use the current channel, preset number and preset
                         // name.
                         case HikPtz.RecallPreset:
                         case HikPtz.StorePreset:
-                            this.Connection.SendPresetCommand(ptz, _input, _preset, _presetName);
+                            this.Connection.SendPresetCommand(ptz, _channel, _preset, _presetName);
                             break;
 
                     }
@@ -430,18 +430,18 @@ namespace Zenvatix.SimplSharp.Hikvision
             {
                 case HikPtzParam.Channel:
                     // Channel is stored as given, with no range check.
-                    _input = val;
+                    _channel = val;
                     break;
                 case HikPtzParam.TiltSpeed:
                     // Speeds arrive as 0-65535 from the control program and are stored as 0-100.
                     // They default to 50 until first set.
-                    _tiltSpeed = PercentageToLevel(val);
+                    _tiltSpeed = LevelToPercentage(val);
                     break;
                 case HikPtzParam.PanSpeed:
-                    _panSpeed = PercentageToLevel(val);
+                    _panSpeed = LevelToPercentage(val);
                     break;
                 case HikPtzParam.ZoomSpeed:
-                    _zoomSpeed = PercentageToLevel(val);
+                    _zoomSpeed = LevelToPercentage(val);
                     break;
                 case HikPtzParam.Preset:
                     _preset = val;
@@ -464,7 +464,7 @@ namespace Zenvatix.SimplSharp.Hikvision
         /// </summary>
         /// <param name="val"></param>
         /// <returns></returns>
-        int PercentageToLevel(ushort val)
+        int LevelToPercentage(ushort val)
         {
             // Integer division truncates. For example, 65535 gives 100, 32768 gives 49 and 655
             // gives 0. The largest product, 6553500, fits in an int.
@@ -531,16 +531,16 @@ namespace Zenvatix.SimplSharp.Hikvision
         }
 
         /// <summary>
-        /// Holds input/channel
+        /// Holds the camera channel
         /// </summary>
-        int _input = 1;
+        int _channel = 1;
 
         /// <summary>
         /// Pan/tilt/zoom speeds
         /// </summary>
         int _panSpeed = 50;
         /// <summary>
-        /// Defaults sit on the 0-100 scale produced by PercentageToLevel.
+        /// Defaults sit on the 0-100 scale produced by LevelToPercentage.
         /// </summary>
         int _tiltSpeed = 50;
         int _zoomSpeed = 50;
