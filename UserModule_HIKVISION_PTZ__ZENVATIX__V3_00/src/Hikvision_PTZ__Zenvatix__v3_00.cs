@@ -55,9 +55,8 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 
                 __context__.SourceCodeLine = 141;
                 // Movement codes are positional. 0 and 1 start tilt, 2 stops tilt, 3 and 4 start
-                // pan, 5 stops pan, 6 and 7 start zoom, and 8 stops zoom. Changing a number here
-                // without changing the client would reverse or stop the wrong axis.
-                G_HIK . Ptz ( (ushort)( 0 ) ) ; 
+                // pan, 5 stops pan, 6 and 7 start zoom, and 8 stops zoom.
+                G_HIK . Ptz ( (ushort)( HikPtz.Up ) ) ; 
                 
                 
             }
@@ -76,7 +75,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 142;
-                G_HIK . Ptz ( (ushort)( 1 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.Down ) ) ; 
                 
                 
             }
@@ -95,7 +94,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 143;
-                G_HIK . Ptz ( (ushort)( 2 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.TiltStop ) ) ; 
                 
                 
             }
@@ -114,7 +113,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 145;
-                G_HIK . Ptz ( (ushort)( 3 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.Left ) ) ; 
                 
                 
             }
@@ -133,7 +132,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 146;
-                G_HIK . Ptz ( (ushort)( 4 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.Right ) ) ; 
                 
                 
             }
@@ -152,7 +151,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 147;
-                G_HIK . Ptz ( (ushort)( 5 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.PanStop ) ) ; 
                 
                 
             }
@@ -171,7 +170,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 149;
-                G_HIK . Ptz ( (ushort)( 6 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.ZoomIn ) ) ; 
                 
                 
             }
@@ -190,7 +189,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 150;
-                G_HIK . Ptz ( (ushort)( 7 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.ZoomOut ) ) ; 
                 
                 
             }
@@ -209,7 +208,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 151;
-                G_HIK . Ptz ( (ushort)( 8 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.ZoomStop ) ) ; 
                 
                 
             }
@@ -230,7 +229,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 __context__.SourceCodeLine = 153;
                 // The recall push carries no preset number. The number reaches the client only
                 // through PtzParam index 4, from PRESET#.
-                G_HIK . Ptz ( (ushort)( 9 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.RecallPreset ) ) ; 
                 
                 
             }
@@ -251,7 +250,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 __context__.SourceCodeLine = 154;
                 // Store uses code 10 and, like recall, sends no number of its own. The target
                 // preset comes from PRESET# via PtzParam index 4.
-                G_HIK . Ptz ( (ushort)( 10 ) ) ; 
+                G_HIK . Ptz ( (ushort)( HikPtz.StorePreset ) ) ; 
                 
                 
             }
@@ -277,7 +276,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 // The first PtzParam argument selects the setting: 0 is channel, 1 tilt speed, 2
                 // pan speed, 3 zoom speed and 4 preset. These happen to match the analog input
                 // indexes, but the two are separate numbers.
-                G_HIK . PtzParam ( (ushort)( 0 ) , (ushort)( CHANNEL__POUND__  .  UshortValue ) ) ; 
+                G_HIK . PtzParam ( (ushort)( HikPtzParam.Channel ) , CHANNEL__POUND__  .  UshortValue ) ; 
                 
                 
             }
@@ -296,7 +295,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 157;
-                G_HIK . PtzParam ( (ushort)( 1 ) , (ushort)( TILTSPEED__POUND__  .  UshortValue ) ) ; 
+                G_HIK . PtzParam ( (ushort)( HikPtzParam.TiltSpeed ) , TILTSPEED__POUND__  .  UshortValue ) ; 
                 
                 
             }
@@ -315,7 +314,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 158;
-                G_HIK . PtzParam ( (ushort)( 2 ) , (ushort)( PANSPEED__POUND__  .  UshortValue ) ) ; 
+                G_HIK . PtzParam ( (ushort)( HikPtzParam.PanSpeed ) , PANSPEED__POUND__  .  UshortValue ) ; 
                 
                 
             }
@@ -334,7 +333,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 159;
-                G_HIK . PtzParam ( (ushort)( 3 ) , (ushort)( ZOOMSPEED__POUND__  .  UshortValue ) ) ; 
+                G_HIK . PtzParam ( (ushort)( HikPtzParam.ZoomSpeed ) , ZOOMSPEED__POUND__  .  UshortValue ) ; 
                 
                 
             }
@@ -353,7 +352,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 
                 __context__.SourceCodeLine = 160;
-                G_HIK . PtzParam ( (ushort)( 4 ) , (ushort)( PRESET__POUND__  .  UshortValue ) ) ; 
+                G_HIK . PtzParam ( (ushort)( HikPtzParam.Preset ) , PRESET__POUND__  .  UshortValue ) ; 
                 
                 
             }
@@ -397,7 +396,7 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
             __context__.SourceCodeLine = 168;
             // The raw code is published before the flags. Codes that match no flag still show
             // here, with every flag cleared.
-            CMDSTATUS__POUND__  .Value = (ushort) ( STATUS ) ; 
+            CMDSTATUS__POUND__  .Value = STATUS ; 
             __context__.SourceCodeLine = 169;
             // Each flag is written to 1 or 0 on every update, so at most one flag is high at a
             // time. A flag left over from an earlier status is always cleared by the next one. For
@@ -405,52 +404,52 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 1))  ) ) 
                 { 
                 __context__.SourceCodeLine = 169;
-                CMDOK . Value = (ushort) ( 1 ) ; 
+                CMDOK . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 169;
-                CMDOK . Value = (ushort) ( 0 ) ; 
+                CMDOK . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 170;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 2))  ) ) 
                 { 
                 __context__.SourceCodeLine = 170;
-                DEVICEBUSY . Value = (ushort) ( 1 ) ; 
+                DEVICEBUSY . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 170;
-                DEVICEBUSY . Value = (ushort) ( 0 ) ; 
+                DEVICEBUSY . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 171;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 3))  ) ) 
                 { 
                 __context__.SourceCodeLine = 171;
-                DEVICEERROR . Value = (ushort) ( 1 ) ; 
+                DEVICEERROR . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 171;
-                DEVICEERROR . Value = (ushort) ( 0 ) ; 
+                DEVICEERROR . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 172;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 4))  ) ) 
                 { 
                 __context__.SourceCodeLine = 172;
-                INVALIDOP . Value = (ushort) ( 1 ) ; 
+                INVALIDOP . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 172;
-                INVALIDOP . Value = (ushort) ( 0 ) ; 
+                INVALIDOP . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 173;
@@ -459,26 +458,26 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.TestForTrue ( Functions.BoolToInt (STATUS == 5) ) || Functions.TestForTrue ( Functions.BoolToInt (STATUS == 6) ) ))  ) ) 
                 { 
                 __context__.SourceCodeLine = 173;
-                INVALIDMSG . Value = (ushort) ( 1 ) ; 
+                INVALIDMSG . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 173;
-                INVALIDMSG . Value = (ushort) ( 0 ) ; 
+                INVALIDMSG . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 174;
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 7))  ) ) 
                 { 
                 __context__.SourceCodeLine = 174;
-                REBOOTREQUIRED . Value = (ushort) ( 1 ) ; 
+                REBOOTREQUIRED . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 174;
-                REBOOTREQUIRED . Value = (ushort) ( 0 ) ; 
+                REBOOTREQUIRED . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 175;
@@ -487,13 +486,13 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 401))  ) ) 
                 { 
                 __context__.SourceCodeLine = 175;
-                AUTHERROR . Value = (ushort) ( 1 ) ; 
+                AUTHERROR . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 175;
-                AUTHERROR . Value = (ushort) ( 0 ) ; 
+                AUTHERROR . Value = 0 ; 
                 }
             
             __context__.SourceCodeLine = 176;
@@ -502,13 +501,13 @@ namespace UserModule_HIKVISION_PTZ__ZENVATIX__V3_00
             if ( Functions.TestForTrue  ( ( Functions.BoolToInt (STATUS == 0))  ) ) 
                 { 
                 __context__.SourceCodeLine = 176;
-                COMMSERROR . Value = (ushort) ( 1 ) ; 
+                COMMSERROR . Value = 1 ; 
                 }
             
             else 
                 { 
                 __context__.SourceCodeLine = 176;
-                COMMSERROR . Value = (ushort) ( 0 ) ; 
+                COMMSERROR . Value = 0 ; 
                 }
             
             
