@@ -153,9 +153,9 @@ namespace UserModule_HIKVISION_CHANNEL_HELPER__ZENVATIX__V3_00
                 __context__.SourceCodeLine = 116;
                 // The value is echoed to the matching output so the panel feedback agrees with
                 // what was stored in the layout.
-                PAGE_WINDOW_OUT [ WINDOW]  .Value = (ushort) ( PAGE_WINDOW [ WINDOW] .UshortValue ) ; 
+                PAGE_WINDOW_OUT [ WINDOW]  .Value = PAGE_WINDOW [ WINDOW] .UshortValue ; 
                 __context__.SourceCodeLine = 117;
-                SCREENCHANNEL [ (ABSOLUTEPOSITION + WINDOW)]  .Value = (ushort) ( PAGE_WINDOW [ WINDOW] .UshortValue ) ; 
+                SCREENCHANNEL [ (ABSOLUTEPOSITION + WINDOW)]  .Value = PAGE_WINDOW [ WINDOW] .UshortValue ; 
                 } 
             
             
@@ -173,10 +173,10 @@ namespace UserModule_HIKVISION_CHANNEL_HELPER__ZENVATIX__V3_00
                 __context__.SourceCodeLine = 127;
                 // Until a windows-per-page value arrives, the page count assumes one window per
                 // page across all 64 slots.
-                MAX_PAGES__POUND__  .Value = (ushort) ( 64 ) ; 
+                MAX_PAGES__POUND__  .Value = 64 ; 
                 __context__.SourceCodeLine = 128;
                 // Pages are 1-based, and page 1 gives a layout offset of 0.
-                CURRENT_PAGE__POUND__  .Value = (ushort) ( 1 ) ; 
+                CURRENT_PAGE__POUND__  .Value = 1 ; 
                 __context__.SourceCodeLine = 131;
                 WaitForInitializationComplete ( ) ; 
                 
@@ -275,16 +275,16 @@ namespace UserModule_HIKVISION_CHANNEL_HELPER__ZENVATIX__V3_00
             __context__.SourceCodeLine = 67;
             // At most 16 windows exist, so a larger windows-per-page value still fills only 16
             // outputs.
-            MAXWINDOWS = (ushort) (Functions.Min( WINDOWS_PER_PAGE__POUND__  .UshortValue , (int)16 )) ; 
+            MAXWINDOWS = (ushort) (Functions.Min( WINDOWS_PER_PAGE__POUND__  .UshortValue , 16 )) ; 
             __context__.SourceCodeLine = 68;
             // This is the offset of the current page's first slot. It uses the full
             // windows-per-page value, not the 16-capped count. With 20 per page on page 2 the
             // offset is 20, so windows 1..16 show SCREENCHANNEL[21..36].
             LASTWINDOW = (ushort) ( ((CURRENT_PAGE__POUND__  .Value - 1) * WINDOWS_PER_PAGE__POUND__  .UshortValue) ) ; 
             __context__.SourceCodeLine = 70;
-            ushort __FN_FORSTART_VAL__1 = (ushort) ( 1 ) ;
-            ushort __FN_FOREND_VAL__1 = (ushort)MAXWINDOWS; 
-            int __FN_FORSTEP_VAL__1 = (int)1; 
+            ushort __FN_FORSTART_VAL__1 = 1 ;
+            ushort __FN_FOREND_VAL__1 = MAXWINDOWS; 
+            int __FN_FORSTEP_VAL__1 = 1; 
             // With a step of 1 this walks windows 1..MAXWINDOWS. With MAXWINDOWS 0 it runs no
             // times.
             for ( WINDOW  = __FN_FORSTART_VAL__1; (__FN_FORSTEP_VAL__1 > 0)  ? ( (WINDOW  >= __FN_FORSTART_VAL__1) && (WINDOW  <= __FN_FOREND_VAL__1) ) : ( (WINDOW  <= __FN_FORSTART_VAL__1) && (WINDOW  >= __FN_FOREND_VAL__1) ) ; WINDOW  += (ushort)__FN_FORSTEP_VAL__1) 
@@ -298,12 +298,12 @@ namespace UserModule_HIKVISION_CHANNEL_HELPER__ZENVATIX__V3_00
             // Outputs past the page size are zeroed so channels left from a larger page size do
             // not stay visible. With 16 windows the start is 17, so this loop runs zero times.
             ushort __FN_FORSTART_VAL__2 = (ushort) ( (MAXWINDOWS + 1) ) ;
-            ushort __FN_FOREND_VAL__2 = (ushort)16; 
-            int __FN_FORSTEP_VAL__2 = (int)1; 
+            ushort __FN_FOREND_VAL__2 = 16; 
+            int __FN_FORSTEP_VAL__2 = 1; 
             for ( WINDOW  = __FN_FORSTART_VAL__2; (__FN_FORSTEP_VAL__2 > 0)  ? ( (WINDOW  >= __FN_FORSTART_VAL__2) && (WINDOW  <= __FN_FOREND_VAL__2) ) : ( (WINDOW  <= __FN_FORSTART_VAL__2) && (WINDOW  >= __FN_FOREND_VAL__2) ) ; WINDOW  += (ushort)__FN_FORSTEP_VAL__2) 
                 { 
                 __context__.SourceCodeLine = 77;
-                PAGE_WINDOW_OUT [ WINDOW]  .Value = (ushort) ( 0 ) ; 
+                PAGE_WINDOW_OUT [ WINDOW]  .Value = 0 ; 
                 __context__.SourceCodeLine = 75;
                 } 
             
@@ -316,16 +316,16 @@ namespace UserModule_HIKVISION_CHANNEL_HELPER__ZENVATIX__V3_00
         {
             public __CEvent__() { }
             public new void Close() { base.Close(); }
-            public new int Reset() { return (base.Reset() == true) ? (int) 1 : (int) 0; }
-            public new int Set() { return (base.Set() == true) ? (int) 1 : (int) 0; }
-            public new int Wait( int timeOutInMs ) { return (base.Wait( timeOutInMs ) == true) ? (int) 1 : (int) 0; }
+            public new int Reset() { return (base.Reset() == true) ? 1 : 0; }
+            public new int Set() { return (base.Set() == true) ? 1 : 0; }
+            public new int Wait( int timeOutInMs ) { return (base.Wait( timeOutInMs ) == true) ? 1 : 0; }
         }
         public class __CMutex__ : CMutex
         {
             public __CMutex__() { }
             public new void Close() { base.Close(); }
             public new void ReleaseMutex() { base.ReleaseMutex(); }
-            public new int WaitForMutex() { return (base.WaitForMutex() == true) ? (int) 1 : (int) 0; }
+            public new int WaitForMutex() { return (base.WaitForMutex() == true) ? 1 : 0; }
         }
          public int IsNull (object obj){ return (obj == null) ? 1 : 0; }
         private static CCriticalSection g_criticalSection = new CCriticalSection();
